@@ -43,24 +43,18 @@ namespace LeapOfFaith
         /// </summary>
         public static void PlaySoundEffect(int index)
         {
-            SoundEffectInstance soundInstance = soundEffects[index].Play();
+            SoundEffectInstance soundInstance = soundEffects[index].CreateInstance();
+            soundInstance.Play();
             playing.Add(soundInstance);
         }
 
         public static void PlayMusic(int index, bool loop)
         {
-            SoundEffectInstance into;
+            SoundEffectInstance into = music[index].CreateInstance();
 
-            // Looping needs the full Play overload; volume 1, pitch 0 and pan 0 are the neutral
-            // values.
-            if (loop)
-            {
-                into = music[index].Play(1, 0, 0, loop);
-            }
-            else
-            {
-                into = music[index].Play();
-            }
+            // Looping is set on the instance before it starts; otherwise it plays once.
+            into.IsLooped = loop;
+            into.Play();
 
             playing.Add(into);
         }
