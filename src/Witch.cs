@@ -283,11 +283,12 @@ namespace LeapOfFaith
 
                 BoundingBox box = BoundingBox.CreateFromPoints(boxPoints);
 
-                // Each overlapping enemy calls killWitch, so two at once play the death sound
-                // twice.
+                // The box follows her back to the save point, so the later checks and the landing
+                // below don't use the spot where she died.
                 if (witchBox.Intersects(box))
                 {
                     killWitch();
+                    RecalcBox();
                 }
 
             }   

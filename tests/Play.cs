@@ -15,14 +15,15 @@ using Xunit;
 namespace LeapOfFaith.Tests
 {
     /// <summary>
-    /// One real Game for the whole run, stepped frame by frame on one thread, as MonoGame needs.
-    /// Keys go into MonoGame's own keyboard list; the mouse goes to the X server.
+    /// One real Game for the whole run, stepped on one thread as MonoGame's own loop steps it: SDL's
+    /// events, then a Tick. Keys go into MonoGame's own keyboard list; the mouse goes to the X server.
     /// </summary>
     static class Play
     {
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         static List<Keys> keys;
-        public static Game Game;
+        static object platform;
+        public static Game Running;
 
         static Play()
         {
@@ -38,14 +39,19 @@ namespace LeapOfFaith.Tests
             {
                 try
                 {
-                    if (Game == null)
+                    if (Running == null)
                     {
-                        Game = new Game();
-                        Game.RunOneFrame();
+                        Running = new Game();
+                        Running.RunOneFrame();
                         keys = (List<Keys>)Get(typeof(Keyboard), "_keys");
+                        platform = Get(Running, "Platform");
+                        // MonoGame's run loop shows the window before its first frame; so does this.
+                        var show = (Delegate)Get(typeof(Microsoft.Xna.Framework.Game).Assembly.GetType("Sdl+Window"), "Show");
+                        show.DynamicInvoke(Running.Window.Handle);
                     }
                     keys.Clear();
                     Button(false);
+                    Until(() => Mode == "Menu" || Mode == "PlayLevel");
                     if (Mode != "Menu") Press(Keys.Escape);
                     Until(() => Mode == "Menu");
                     while (MenuItem != 0) Press(Keys.Up);
@@ -72,16 +78,22 @@ namespace LeapOfFaith.Tests
             throw new MissingMemberException(name);
         }
 
-        public static string Mode => Get(Game, "gameMode").ToString();
-        public static int MenuItem => (int)Get(Game, "menuItem");
-        public static LevelBlueprint Level => (LevelBlueprint)Get(Game, "activeLevel");
-        public static Witch Witch => (Witch)Get(Game, "witch");
-        public static object Cloud => Get(Witch, "cloud");
-        public static bool Standing => (bool)Get(Witch, "standing");
+        public static string Mode => Get(Running, "gameMode").ToString();
+        public static int MenuItem => (int)Get(Running, "menuItem");
+        public static LevelBlueprint Level => (LevelBlueprint)Get(Running, "activeLevel");
+        public static Witch ActiveWitch => (Witch)Get(Running, "witch");
+        public static object Cloud => Get(ActiveWitch, "cloud");
+        public static bool Standing => (bool)Get(ActiveWitch, "standing");
 
         public static void Frames(int n)
         {
-            for (int i = 0; i < n; i++) Game.RunOneFrame();
+            for (int i = 0; i < n; i++) Frame();
+        }
+
+        static void Frame()
+        {
+            platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(platform, null);
+            Running.RunOneFrame();
         }
 
         /// <summary>Steps frames until the condition holds, failing after max frames.</summary>
@@ -90,15 +102,21 @@ namespace LeapOfFaith.Tests
             for (int i = 0; !done(); i++)
             {
                 Assert.True(i < max, "the game did not get there in " + max + " frames");
-                Game.RunOneFrame();
+                Frame();
             }
+        }
+
+        public static void Key(Keys key, bool down)
+        {
+            if (down) keys.Add(key);
+            else keys.Remove(key);
         }
 
         public static void Hold(Keys key, int frames)
         {
-            keys.Add(key);
+            Key(key, true);
             Frames(frames);
-            keys.Remove(key);
+            Key(key, false);
             Frames(1);
         }
 
@@ -107,6 +125,7 @@ namespace LeapOfFaith.Tests
         /// <summary>Enter on the menu item, then waits for level 1.</summary>
         public static void Start(int item)
         {
+            Frames(1); // the menu's own frame sets the level back to the first
             for (int i = 0; i < item; i++) Press(Keys.Down);
             Press(Keys.Enter);
             Until(() => Mode == "PlayLevel" && Standing);
@@ -117,20 +136,31 @@ namespace LeapOfFaith.Tests
         {
             LevelBlueprint level = Level;
             Platform goal = level.Platforms.Single(p => p.FinalPlat);
-            Witch.Position = goal.Position + new Vector2(10, -80);
+            ActiveWitch.Position = goal.Position + new Vector2(10, -80);
             Until(() => Mode == "Menu" || (Mode == "PlayLevel" && Level != level));
+        }
+
+        /// <summary>Puts the witch at a spot and waits until she stands on the ledge below it.</summary>
+        public static void Land(Vector2 at)
+        {
+            ActiveWitch.Position = at;
+            Frames(2);
+            Until(() => Standing);
         }
 
         /// <summary>Points the mouse at a spot of the game's screen.</summary>
         public static void Point(int x, int y)
         {
-            Mouse.SetPosition(x, y);
+            Rectangle window = Running.Window.ClientBounds;
+            Process.Start("xdotool", "mousemove " + (window.X + x) + " " + (window.Y + y)).WaitForExit();
             Frames(1);
+            Assert.Equal(x, Mouse.GetState().X);
         }
 
         public static void Button(bool down)
         {
             Process.Start("xdotool", down ? "mousedown 1" : "mouseup 1").WaitForExit();
+            Frames(1);
             Assert.Equal(down, Mouse.GetState().LeftButton == ButtonState.Pressed);
         }
     }
