@@ -23,11 +23,15 @@ namespace LeapOfFaith.Tests
             try
             {
                 Func<int, int, int> pixel = null;
-                for (int i = 0; i < 100 && (pixel == null || pixel(10, 10) != 0x3C2060); i++)
+                for (int i = 0; i < 100 && pixel == null; i++)
                 {
                     Thread.Sleep(200);
                     pixel = Screenshot(game.Id);
                 }
+                // A second to draw over what the screen showed where the window opened.
+                Thread.Sleep(1000);
+                Assert.False(game.HasExited);
+                pixel = Screenshot(game.Id);
                 Assert.Equal(0x3C2060, pixel(10, 10));
                 // The three buttons, 50 px apart, the first chosen (tinted red).
                 Assert.Equal(0xE80000, pixel(417, 546));
