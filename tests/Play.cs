@@ -22,7 +22,7 @@ namespace LeapOfFaith.Tests
     {
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         static List<Keys> keys;
-        static object platform;
+        static Action pumpEvents;
         public static Game Running;
 
         static Play()
@@ -44,7 +44,8 @@ namespace LeapOfFaith.Tests
                         Running = new Game();
                         Running.RunOneFrame();
                         keys = (List<Keys>)Get(typeof(Keyboard), "_keys");
-                        platform = Get(Running, "Platform");
+                        object platform = Get(Running, "Platform");
+                        pumpEvents = (Action)platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance).CreateDelegate(typeof(Action), platform);
                         // MonoGame's run loop shows the window before its first frame; so does this.
                         var show = (Delegate)Get(typeof(Microsoft.Xna.Framework.Game).Assembly.GetType("Sdl+Window"), "Show");
                         show.DynamicInvoke(Running.Window.Handle);
@@ -92,7 +93,7 @@ namespace LeapOfFaith.Tests
 
         static void Frame()
         {
-            platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(platform, null);
+            pumpEvents();
             Running.RunOneFrame();
         }
 
