@@ -18,8 +18,8 @@ namespace LeapOfFaith
             platform = plat;
            direction = true;
             LoadTexture(tex);
-            // The platform texture must already be loaded, because Texture.Height is read here to
-            // stand the enemy on the ledge's top edge.
+            // Texture is the enemy's own, loaded just above; its height stands the enemy on the
+            // ledge's top edge, so the platform's texture is needed only from Update on.
             position = platform.Position + new Vector2(0, -Texture.Height);
         }
 

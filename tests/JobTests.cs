@@ -276,7 +276,9 @@ namespace LeapOfFaith.Tests
         [Fact]
         public void LevelMusicStartsWithTheLevelAndStopSoundStopsIt() => Run(() =>
         {
-            Start(0);
+            // The placeholder track lasts a second, so it is checked as soon as the level is made.
+            Frames(1);
+            Press(Keys.Enter);
             var playing = (List<SoundEffectInstance>)Get(typeof(SoundManager), "playing");
             SoundEffectInstance once = playing.Single();
             Assert.Equal(SoundState.Playing, once.State);

@@ -42,6 +42,8 @@ namespace LeapOfFaith.Tests
                     if (Running == null)
                     {
                         Running = new Game();
+                        // One update a frame however slow the machine, so frame counts hold.
+                        Running.MaxElapsedTime = Running.TargetElapsedTime;
                         Running.RunOneFrame();
                         keys = (List<Keys>)Get(typeof(Keyboard), "_keys");
                         object platform = Get(Running, "Platform");
