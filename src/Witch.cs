@@ -283,11 +283,13 @@ namespace LeapOfFaith
 
                 BoundingBox box = BoundingBox.CreateFromPoints(boxPoints);
 
-                // The box follows her back to the save point, so the later checks and the landing
-                // below don't use the spot where she died.
+                // Each overlapping enemy calls killWitch, so two at once play the death sound
+                // twice.
                 if (witchBox.Intersects(box))
                 {
                     killWitch();
+                    // The box follows her back to the save point, so the landing below doesn't use
+                    // the spot where she died.
                     RecalcBox();
                 }
 
