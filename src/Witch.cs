@@ -100,21 +100,21 @@ namespace LeapOfFaith
             if (mouse.LeftButton == ButtonState.Pressed)
             {
                 if (direction) { sb.Draw(casting, position - screenTransform, Color.White); }
-                if (!direction) { sb.Draw(casting, new Rectangle((int)(position.X - screenTransform.X), (int)(position.Y - screenTransform.Y), (int)(casting.Width), (int)(casting.Height)), null, Color.White, 0, Vector2.Zero, SpriteEffects.FlipHorizontally, 0); }
+                if (!direction) { sb.Draw(casting, new Rectangle((int)(position.X - screenTransform.X), (int)(position.Y - screenTransform.Y), casting.Width, casting.Height), null, Color.White, 0, Vector2.Zero, SpriteEffects.FlipHorizontally, 0); }
             }
             else if (standing == false && witchCounter > 3)
             {
                 if (direction) { sb.Draw(jumping, position - screenTransform, Color.White); }
-                if (!direction) { sb.Draw(jumping, new Rectangle((int)(position.X - screenTransform.X), (int)(position.Y - screenTransform.Y), (int)(jumping.Width), (int)(jumping.Height)), null, Color.White, 0, Vector2.Zero, SpriteEffects.FlipHorizontally, 0); }
+                if (!direction) { sb.Draw(jumping, new Rectangle((int)(position.X - screenTransform.X), (int)(position.Y - screenTransform.Y), jumping.Width, jumping.Height), null, Color.White, 0, Vector2.Zero, SpriteEffects.FlipHorizontally, 0); }
             }
             else if (velocity.LengthSquared() > 0)
             {
                 if (direction) { sb.Draw(tex, position - screenTransform, Color.White);}
-                if (!direction) { sb.Draw(tex, new Rectangle((int)(position.X - screenTransform.X), (int)(position.Y - screenTransform.Y), (int)(tex.Width), (int)(tex.Height)), null, Color.White, 0, Vector2.Zero, SpriteEffects.FlipHorizontally, 0); }
+                if (!direction) { sb.Draw(tex, new Rectangle((int)(position.X - screenTransform.X), (int)(position.Y - screenTransform.Y), tex.Width, tex.Height), null, Color.White, 0, Vector2.Zero, SpriteEffects.FlipHorizontally, 0); }
             }
             else{
                 if (direction) { sb.Draw(idle, position - screenTransform, Color.White); }
-                if (!direction) { sb.Draw(idle, new Rectangle((int)(position.X - screenTransform.X), (int)(position.Y - screenTransform.Y), (int)(idle.Width), (int)(idle.Height)), null, Color.White, 0, Vector2.Zero, SpriteEffects.FlipHorizontally, 0); }
+                if (!direction) { sb.Draw(idle, new Rectangle((int)(position.X - screenTransform.X), (int)(position.Y - screenTransform.Y), idle.Width, idle.Height), null, Color.White, 0, Vector2.Zero, SpriteEffects.FlipHorizontally, 0); }
             }
             // The cloud shows its empty look once the supply drops below 10.
             cloud.Draw(sb, screenTransform, (rainStore < 10));
@@ -506,8 +506,8 @@ namespace LeapOfFaith
                     for (int i = -40; i < 1024; i++)
                     {
                         wideRainScreenTransform.X = i;
-                        sb.Draw(tex, (Vector2)wideRainScreenTransform, Color.White);
-                        sb.Draw(rainTex, (Vector2)wideRainScreenTransform, Color.White);
+                        sb.Draw(tex, wideRainScreenTransform, Color.White);
+                        sb.Draw(rainTex, wideRainScreenTransform, Color.White);
                         i += rainTex.Width - 30;
                     }
                 }
