@@ -63,9 +63,9 @@ namespace LeapOfFaith
             // When the 1024-wide window runs past the image's right edge, the missing columns are
             // taken from x 0. For example, with a 1500 px image and a start of 1000, the cutoff is
             // 524.
-            if (widthCalcStart + 1024 > backgroundImage.Width)
+            if (widthCalcStart + (int)CONSTANTS.ScreenWidth > backgroundImage.Width)
             {
-                widthCutoff = 1024 + widthCalcStart - backgroundImage.Width;
+                widthCutoff = (int)CONSTANTS.ScreenWidth + widthCalcStart - backgroundImage.Width;
             }
             else if (heightCalcStart < 0)
             {
@@ -74,21 +74,21 @@ namespace LeapOfFaith
 
             if (!statFlag)
             {
-                spriteBatch.Draw(backgroundImage, new Rectangle(0, 0, 1024 - widthCutoff, 682), new Rectangle(widthCalcStart, heightCalcStart, 1024 - widthCutoff, 682), Color.White);
+                spriteBatch.Draw(backgroundImage, new Rectangle(0, 0, (int)CONSTANTS.ScreenWidth - widthCutoff, (int)CONSTANTS.ScreenHeight), new Rectangle(widthCalcStart, heightCalcStart, (int)CONSTANTS.ScreenWidth - widthCutoff, (int)CONSTANTS.ScreenHeight), Color.White);
                 if (widthCutoff > 0)
                 {
-                    spriteBatch.Draw(backgroundImage, new Rectangle(1024 - widthCutoff, 0, widthCutoff, 682), new Rectangle(0, 0, widthCutoff, 682), Color.White);
+                    spriteBatch.Draw(backgroundImage, new Rectangle((int)CONSTANTS.ScreenWidth - widthCutoff, 0, widthCutoff, (int)CONSTANTS.ScreenHeight), new Rectangle(0, 0, widthCutoff, (int)CONSTANTS.ScreenHeight), Color.White);
                 }
                 if (heightCutoff > 0)
                 {
-                    spriteBatch.Draw(backgroundImage, new Rectangle(0, 0, 1024, heightCutoff), new Rectangle(0, backgroundImage.Height - heightCutoff, 1024, heightCutoff), Color.White);
+                    spriteBatch.Draw(backgroundImage, new Rectangle(0, 0, (int)CONSTANTS.ScreenWidth, heightCutoff), new Rectangle(0, backgroundImage.Height - heightCutoff, (int)CONSTANTS.ScreenWidth, heightCutoff), Color.White);
                 }
             }
             else
             {
                 // The bottom 682 rows of the image scroll vertically with the camera relative to
                 // statloc.Y.
-                spriteBatch.Draw(backgroundImage, new Rectangle(0, (int)statloc.Y - (int)offset.Y, 1024, 682), new Rectangle(0, backgroundImage.Height - 682, 1024, 682), Color.White);
+                spriteBatch.Draw(backgroundImage, new Rectangle(0, (int)statloc.Y - (int)offset.Y, (int)CONSTANTS.ScreenWidth, (int)CONSTANTS.ScreenHeight), new Rectangle(0, backgroundImage.Height - (int)CONSTANTS.ScreenHeight, (int)CONSTANTS.ScreenWidth, (int)CONSTANTS.ScreenHeight), Color.White);
             }
         }
     }

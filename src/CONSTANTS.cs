@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework;
 namespace LeapOfFaith
 {
     /// <summary>
-    /// Screen size in pixels; Witch.cs uses the same 1024 and 682 as literals.
+    /// Screen size in pixels.
     /// </summary>
     enum CONSTANTS
     {

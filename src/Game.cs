@@ -77,8 +77,8 @@ namespace LeapOfFaith
         {
             
             // 1024x682 backbuffer; 512 and 341 used throughout are half of these sizes.
-            graphics.PreferredBackBufferHeight = 682;
-            graphics.PreferredBackBufferWidth = 1024;
+            graphics.PreferredBackBufferHeight = (int)CONSTANTS.ScreenHeight;
+            graphics.PreferredBackBufferWidth = (int)CONSTANTS.ScreenWidth;
             graphics.ApplyChanges();
 
             currentLevel = 0;
@@ -338,7 +338,7 @@ namespace LeapOfFaith
 
                 spriteBatch.Draw(
                    menuTexture,
-                   new Vector2((1024/2) - (menuTexture.Width / 2), 341 + 200), //virticle resposition
+                   new Vector2(((int)CONSTANTS.ScreenWidth / 2) - (menuTexture.Width / 2), 341 + 200), //virticle resposition
                    (menuItem == 0 ? Color.Red : Color.White)
                    );
 
@@ -351,7 +351,7 @@ namespace LeapOfFaith
 
                 spriteBatch.Draw(
                    menuTexture,
-                   new Vector2((1024 / 2) - (menuTexture.Width / 2), 341 + 200 + 50),
+                   new Vector2(((int)CONSTANTS.ScreenWidth / 2) - (menuTexture.Width / 2), 341 + 200 + 50),
                    (menuItem == 1 ? Color.Red : Color.White)
                    );
 
@@ -362,7 +362,7 @@ namespace LeapOfFaith
 
                 spriteBatch.Draw(
                    menuTexture,
-                   new Vector2((1024 / 2) - (menuTexture.Width / 2), 341 + 200 + 100),
+                   new Vector2(((int)CONSTANTS.ScreenWidth / 2) - (menuTexture.Width / 2), 341 + 200 + 100),
                    (menuItem == 2 ? Color.Red : Color.White)
                    );
 

@@ -185,7 +185,7 @@ namespace LeapOfFaith
             else { cloud.Raining = false; }
 
             // Falling more than a screen height (682) below the camera counts as a death.
-            if (position.Y - Game.screenPosition.Y > 682)
+            if (position.Y - Game.screenPosition.Y > (int)CONSTANTS.ScreenHeight)
             {
                 killWitch();
             }
@@ -431,11 +431,11 @@ namespace LeapOfFaith
                     {
                         // Wide rain covers the whole 1024-pixel screen width, revealing only the
                         // on-screen part of each platform.
-                        if (screenPosition.X < plat.Position.X + plat.Texture.Width && screenPosition.X + 1024 > plat.Position.X)
+                        if (screenPosition.X < plat.Position.X + plat.Texture.Width && screenPosition.X + (int)CONSTANTS.ScreenWidth > plat.Position.X)
                         {
                             plat.Rained = true;
                             int rainLeft = (int)Math.Max(plat.Position.X, screenPosition.X);
-                            int rainRight = (int)Math.Min(plat.Position.X + plat.Texture.Width, screenPosition.X + 1024);
+                            int rainRight = (int)Math.Min(plat.Position.X + plat.Texture.Width, screenPosition.X + (int)CONSTANTS.ScreenWidth);
                             plat.setVisibleRange(rainLeft, rainRight);
                         }
                         else
@@ -503,7 +503,7 @@ namespace LeapOfFaith
                     Vector2 wideRainScreenTransform = new Vector2(position.X, position.Y);
                     // Tiles rain across the screen, stepping by the rain width minus 30 so tiles
                     // overlap, starting at -40 to cover the left edge.
-                    for (int i = -40; i < 1024; i++)
+                    for (int i = -40; i < (int)CONSTANTS.ScreenWidth; i++)
                     {
                         wideRainScreenTransform.X = i;
                         sb.Draw(tex, wideRainScreenTransform, Color.White);
