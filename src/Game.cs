@@ -65,7 +65,7 @@ namespace LeapOfFaith
         static Direction direction;
         SpriteFont spriteFont;
         int menuItem;
-        bool jumpBool;
+        bool jumpHeld;
 
         public Game()
         {
@@ -170,15 +170,15 @@ namespace LeapOfFaith
 
                 //updates the camera
                 //matches witch up to any part off screen, and makes sure not overscrolling
-                Vector2 temp = witch.Position - screenPosition;
+                Vector2 witchOnScreen = witch.Position - screenPosition;
 
                 if(direction == Direction.Horizontal)
                 {
-                    if (temp.X > 682)
+                    if (witchOnScreen.X > 682)
                     {
                         screenPosition.X += 5;
                     }
-                    else if (temp.X < 341)
+                    else if (witchOnScreen.X < 341)
                     {
                         screenPosition.X -= 5;
                         // Clamp, so the camera never scrolls left of the level's start.
@@ -190,11 +190,11 @@ namespace LeapOfFaith
                 }
                 else
                 {
-                    if (temp.Y < 227)
+                    if (witchOnScreen.Y < 227)
                     {
                         screenPosition.Y -= 5;
                     }
-                    else if (temp.Y > (227 + 227))
+                    else if (witchOnScreen.Y > (227 + 227))
                     {
                         screenPosition.Y += 5;
                         // Y grows downward, so this stops the camera from scrolling below the
@@ -246,17 +246,17 @@ namespace LeapOfFaith
 
                 if (keyboard.IsKeyDown(Keys.Up) || keyboard.IsKeyDown(Keys.W))
                 {
-                    // jumpBool is set only when Jump succeeds, so holding the key gives one jump
+                    // jumpHeld is set only when Jump succeeds, so holding the key gives one jump
                     // until both Up and W are released.
-                    if (!jumpBool && witch.Jump())
+                    if (!jumpHeld && witch.Jump())
                     {
-                        jumpBool = true;
+                        jumpHeld = true;
                     }
                 }
 
                 if (keyboard.IsKeyUp(Keys.Up) && keyboard.IsKeyUp(Keys.W))
                 {
-                    jumpBool = false;
+                    jumpHeld = false;
                 }
 
                 // Escape sets the level to 5 so that UnloadLevel raises it to 6 and LoadLevel then

@@ -26,7 +26,7 @@ namespace LeapOfFaith
         public List<Enemy> Enemies { get { return enemies; } }
 
         protected List<PowerUp> powerups;
-        public List<PowerUp> PowerUp { get { return powerups; } }
+        public List<PowerUp> PowerUps { get { return powerups; } }
 
         protected Inquisition inquisition;
         public Inquisition Inquisition { get { return inquisition; } }
@@ -42,28 +42,28 @@ namespace LeapOfFaith
         /// </summary>
         public static LevelBlueprint LoadLevel(int index)
         {
-            LevelBlueprint temp = null;
+            LevelBlueprint level = null;
             if (index == 0)
             {
-                temp = new Level1();
+                level = new Level1();
             }
             if (index == 1)
             {
-                temp = new Level2();
+                level = new Level2();
             }
             if (index == 2)
             {
-                temp = new Level3();
+                level = new Level3();
             }
             if (index == 3)
             {
-                temp = new Level4();
+                level = new Level4();
             }
             if (index == 4)
             {
-                temp = new Level5();
+                level = new Level5();
             }
-            return temp;
+            return level;
         }
 
         /// <summary>

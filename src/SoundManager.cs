@@ -50,13 +50,13 @@ namespace LeapOfFaith
 
         public static void PlayMusic(int index, bool loop)
         {
-            SoundEffectInstance into = music[index].CreateInstance();
+            SoundEffectInstance musicInstance = music[index].CreateInstance();
 
             // Looping is set on the instance before it starts; otherwise it plays once.
-            into.IsLooped = loop;
-            into.Play();
+            musicInstance.IsLooped = loop;
+            musicInstance.Play();
 
-            playing.Add(into);
+            playing.Add(musicInstance);
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace LeapOfFaith
         /// Frames spent airborne; the jump sprite only shows after more than 3, so brief ground
         /// gaps don't flicker it.
         /// </summary>
-        int witchCounter = 0;
+        int airborneFrames = 0;
 
 
         float rainStore;
@@ -77,7 +77,7 @@ namespace LeapOfFaith
 
             cloud = new Cloud();
             guage = new RainGuage();
-            witchCounter++;
+            airborneFrames++;
             string[] imageNames = { "content\\rain1", "content\\rain2", "content\\rain3", "content\\rain4", "content\\rain5", "content\\rain6" };
             cloud.LoadTexture(imageNames);
             cloud.LoadAltTexture("content\\cloud_rain","content\\cloud_invis","content\\cloud_happy");
@@ -94,15 +94,15 @@ namespace LeapOfFaith
         public override void Draw( SpriteBatch sb, Vector2 screenTransform)
         {
             // Draw advances the airborne counter, so it counts drawn frames rather than updates.
-            if (standing == false) { witchCounter++; }
-            else { witchCounter = 0; }
+            if (standing == false) { airborneFrames++; }
+            else { airborneFrames = 0; }
             mouse = Mouse.GetState();
             if (mouse.LeftButton == ButtonState.Pressed)
             {
                 if (direction) { sb.Draw(casting, position - screenTransform, Color.White); }
                 if (!direction) { sb.Draw(casting, new Rectangle((int)(position.X - screenTransform.X), (int)(position.Y - screenTransform.Y), casting.Width, casting.Height), null, Color.White, 0, Vector2.Zero, SpriteEffects.FlipHorizontally, 0); }
             }
-            else if (standing == false && witchCounter > 3)
+            else if (standing == false && airborneFrames > 3)
             {
                 if (direction) { sb.Draw(jumping, position - screenTransform, Color.White); }
                 if (!direction) { sb.Draw(jumping, new Rectangle((int)(position.X - screenTransform.X), (int)(position.Y - screenTransform.Y), jumping.Width, jumping.Height), null, Color.White, 0, Vector2.Zero, SpriteEffects.FlipHorizontally, 0); }
@@ -232,7 +232,7 @@ namespace LeapOfFaith
         {
             bool collided = false;
             RecalcBox();
-            foreach (PowerUp powerUp in activeLevel.PowerUp)
+            foreach (PowerUp powerUp in activeLevel.PowerUps)
             {
                 if (powerUp.IsUsed == false)
                 {

@@ -175,7 +175,7 @@ namespace LeapOfFaith.Tests
         public void RainOrbAddsThirtyOnceAndRainfallRainsOnEveryLedgeOnScreen() => Run(() =>
         {
             Start(0);
-            PowerUp orb = Level.PowerUp.Single();
+            PowerUp orb = Level.PowerUps.Single();
             ActiveWitch.RainStore = 80;
             ActiveWitch.Position = orb.Position;
             Frames(1);
@@ -187,7 +187,7 @@ namespace LeapOfFaith.Tests
             Assert.Equal(50, ActiveWitch.RainStore);
 
             var rainfall = new Rainfall(ActiveWitch.Position);
-            Level.PowerUp.Add(rainfall);
+            Level.PowerUps.Add(rainfall);
             Frames(1);
             Assert.True(rainfall.IsUsed);
             Assert.True((bool)Get(Cloud, "WideRain"));
