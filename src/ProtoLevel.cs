@@ -31,8 +31,8 @@ namespace LeapOfFaith
             
             
 
-            // Textures must be loaded before the Plagued is built, since its constructor reads
-            // platforms[4].Texture.
+            // Textures are loaded before the Plagued is built; it reads platforms[4].Texture from
+            // its first Update.
             foreach(Platform plat in platforms)
             {
                 plat.LoadTexture();
