@@ -332,13 +332,13 @@ namespace LeapOfFaith
                         {
                             // Respawn point is centred on the checkpoint platform, just above its
                             // surface.
-                            Vector2 savePoint = new Vector2((int)(plat.Position.X + plat.Texture.Width / 2), plat.Position.Y - tex.Height);
+                            Vector2 newSavePoint = new Vector2((int)(plat.Position.X + plat.Texture.Width / 2), plat.Position.Y - tex.Height);
                             // Sound plays only when the checkpoint changes, not on every landing.
-                            if (this.savePoint.X != savePoint.X || this.savePoint.Y != savePoint.Y)
+                            if (this.savePoint.X != newSavePoint.X || this.savePoint.Y != newSavePoint.Y)
                             {
                                 SoundManager.PlaySoundEffect(0);
                             }
-                            this.savePoint = savePoint;
+                            this.savePoint = newSavePoint;
                         }
                     }
                 }
